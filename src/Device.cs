@@ -1,0 +1,69 @@
+using UnityEngine;
+
+public class Device : MonoBehaviour
+{
+    public DeviceAspectRatio aspectRatio;
+
+    public enum DeviceAspectRatio
+    {
+        ratio_16x9      =   0,
+        ratio_71x40     =   1,
+        ratio_17x10     =   2,
+        ratio_5x3       =   3,
+        ratio_16x10     =   4,
+        ratio_3x2       =   5,
+        ratio_4x3       =   6,
+        ratio_5x4       =   7
+    }
+
+    void Start()
+    {
+        Collector.DeviceComponent = this;
+        aspectRatio = DeviceAspectRatio.ratio_16x9;
+        this.AspectRatio();
+    }
+
+    public void AspectRatio()
+    {
+        float aspect = Camera.main.aspect;
+        if (aspect >= 1.776f)
+        {
+            this.aspectRatio = DeviceAspectRatio.ratio_16x9;
+        }
+        else
+            if (aspect >= 1.76f)
+            {
+                this.aspectRatio = DeviceAspectRatio.ratio_71x40;
+            }
+            else
+                if (aspect >= 1.7f)
+                {
+                    this.aspectRatio = DeviceAspectRatio.ratio_17x10;
+                }
+                else
+                    if (aspect >= 1.66f)
+                    {
+                        this.aspectRatio = DeviceAspectRatio.ratio_5x3;
+                    }
+                    else
+                        if (aspect >= 1.59f)
+                        {
+                            this.aspectRatio = DeviceAspectRatio.ratio_16x10;
+                        }
+                        else
+                            if (aspect >= 1.45f)
+                            {
+                                this.aspectRatio = DeviceAspectRatio.ratio_3x2;
+                            }
+                            else
+                                if (aspect >= 1.33f)
+                                {
+                                    this.aspectRatio = DeviceAspectRatio.ratio_4x3;
+                                }
+                                else
+                                    if (aspect >= 1.24f)
+                                    {
+                                        this.aspectRatio = DeviceAspectRatio.ratio_5x4;
+                                    }
+    }
+}
