@@ -7,6 +7,7 @@ using System.Net;
 public class Internet : MonoBehaviour {
 
     public delegate void Callback();
+    public string address = "http://google.com";
     Informer firstInformer, secondInformer, thirdInformer, fourthInformer;
 
     void Start()
@@ -21,7 +22,7 @@ public class Internet : MonoBehaviour {
 
     public void CheckConnection(Callback _positiveAction, Callback _negativeAction)
     {
-        string str = GetHtmlFromUri("http://google.com");
+        string str = GetHtmlFromUri(address);
         if (str == string.Empty)
         {    
             Debug.Log("No connection");
@@ -75,7 +76,7 @@ public class Internet : MonoBehaviour {
 
     public void Check_Internet_By_Html()
     {
-        string str = GetHtmlFromUri("http://google.com");
+        string str = GetHtmlFromUri(address);
 
         if (str == string.Empty)
         {            

@@ -224,6 +224,7 @@ public class Store : MonoBehaviour
 				items[i].position = storeItems[i].positionInStore;
 
 				GameComponent.input.storeButtonsList.Add(items[i].play);
+				GameComponent.input.storeButtonsList.Add(items[i].cashBuy);
 				GameComponent.input.storeButtonsList.Add(items[i].coinsBuy);
 				GameComponent.input.storeButtonsList.Add(items[i].accept);
 				GameComponent.input.storeButtonsList.Add(items[i].achievementButton);

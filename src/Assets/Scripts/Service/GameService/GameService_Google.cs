@@ -36,6 +36,7 @@ public class GameService_Google : INTERFACE_GameService
 	
 	public void RateUs_Dialog()
 	{
+        AndroidNativeUtility.OpenAppRatingPage("https://play.google.com/store/apps/details?id=com.example.game");
     }
 
     public void Logout()
@@ -63,6 +64,8 @@ public class GameService_Google : INTERFACE_GameService
 	
 	public void Achievement_Rank(int world_id, int level)
 	{
+        if (world_id < matrixOfRankAchievements.GetLength(0))
+            Singleton<GooglePlayManager>.Instance.UnlockAchievement(matrixOfRankAchievements[world_id, level - 1]);
     }
 
 	

@@ -38,6 +38,7 @@ public class SharingService : MonoBehaviour
     {
         Texture2D socialScreenshot = Collector.ImageGeneratorComponent.GenerateImage(Collector.GameplayComponent.score);
         Destroy(socialScreenshot);
+        Achievement_Checking();
         Close();
     }
 

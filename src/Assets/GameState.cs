@@ -1,0 +1,7 @@
+public enum GameState
+{
+	Store,
+	Gameplay,
+	Rebriefing,
+	Pause
+}

@@ -1,0 +1,7 @@
+public enum FightMode
+{
+    KungFu,
+    KungFuAdvanced,
+    Sword,
+    Stick
+}

@@ -1,0 +1,5 @@
+public enum WeaponSound
+{
+    Standart,
+    LightSaber
+}

@@ -1,0 +1,8 @@
+public enum CoinPack
+{
+    Smallest,
+    Small,
+    Medium,
+    Big,
+    Large
+}

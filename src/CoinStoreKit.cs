@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CoinStoreKit : MonoBehaviour
+{
+    public Animation packAnimationComponent;
+}

@@ -1,0 +1,9 @@
+public enum InputState
+{
+    None,
+    Store,
+    Gameplay,
+    Rebriefing,
+    Pause,
+    NoAdsDialog
+}

@@ -1,0 +1,7 @@
+public interface INTERFACE_SlidingStoreItem
+{
+	void Initialize();
+	void SetID(int id);
+	void Select();
+	void Deselect();
+}
