@@ -45,10 +45,21 @@ namespace UnityEngine
             try { build?.Invoke(); }
             finally { Engine.loading = false; }
             Engine.WakeAll();
+            clock.Restart();
         }
 
         /// <summary>One frame: time advances, next input step, Start, Update, coroutines, animations and audio, destroys.</summary>
-        public static void Frame() => Engine.RunFrame();
+        public static void Frame()
+        {
+            Engine.RunFrame();
+            double ahead = Time.now - clock.Elapsed.TotalSeconds;
+            if (RealTime && ahead > 0) System.Threading.Thread.Sleep((int)(ahead * 1000));
+        }
+
+        /// <summary>Pace the frames to real time, as Unity's player does at its frame rate (the console player
+        /// sets it; the game measures some times with DateTime.Now). Tests run frames as fast as they can.</summary>
+        public static bool RealTime;
+        static readonly System.Diagnostics.Stopwatch clock = new System.Diagnostics.Stopwatch();
 
         /// <summary>Frames until s seconds of game time have passed (at least one frame).</summary>
         public static void RunSeconds(float s)

@@ -38,6 +38,7 @@ public static class UnityPlayer
             return 2;
         }
         EngineHost.Echo = true;
+        EngineHost.RealTime = true;
         EngineHost.LoadScene(build);
         EngineHost.Frame();
 

@@ -219,7 +219,9 @@ public static class GameScene
     {
         GameObject enemy = Obj(name, prefabs);
         EnemyCharacterController controller = enemy.AddComponent<EnemyCharacterController>();
-        controller.animationComponent = MakeAnimation(enemy, MakeClip("walk_0", 0.3f), MakeClip("walk_1", 0.3f));
+        // a swing holds until the enemy is punched or attacks
+        controller.animationComponent = MakeAnimation(enemy, MakeClip("walk_0", 0.3f), MakeClip("walk_1", 0.3f),
+            MakeClip("leftSwing_0", 60f), MakeClip("leftSwing_1", 60f), MakeClip("rightSwing_0", 60f), MakeClip("rightSwing_1", 60f), MakeClip("rightSwing_2", 60f));
         GameObject body = Obj("Player002", enemy.transform);
         body.AddComponent<SpriteRenderer>().sprite = BlankSprite(name);
         Obj("enemy_Shadow", body.transform).AddComponent<SpriteRenderer>();

@@ -192,7 +192,7 @@ public static class SceneKit
 
     static bool IsSerializableClass(Type type)
     {
-        return type.IsClass && type.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(type)
+        return type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(UnityEngine.Object).IsAssignableFrom(type)
             && type != typeof(string) && !type.IsArray && !type.IsGenericType && type.Namespace == null;
     }
 }
