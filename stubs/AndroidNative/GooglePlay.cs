@@ -58,10 +58,6 @@ public class GooglePlayConnection : SA.Pattern.Singleton<GooglePlayConnection>
 
 	public void Connect()
 	{
-		if (State == GPConnectionState.STATE_CONNECTED)
-		{
-			return;
-		}
 		State = GPConnectionState.STATE_CONNECTING;
 		Debug.Log("[Google Play stand-in] connecting");
 		State = GPConnectionState.STATE_CONNECTED;

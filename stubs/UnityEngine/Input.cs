@@ -124,7 +124,8 @@ namespace UnityEngine
             steps.Enqueue(() => { MoveTo(from); held.Add(KeyCode.Mouse0); downNow.Add(KeyCode.Mouse0); SetTouch(TouchPhase.Began); });
             for (int i = 1; i <= moveFrames; i++)
             {
-                Vector2 p = Vector2.Lerp(from, to, (float)i / moveFrames);
+                // the release frame takes the last step, as a finger still moving when it lifts
+                Vector2 p = Vector2.Lerp(from, to, (float)i / (moveFrames + 1));
                 steps.Enqueue(() => { MoveTo(p); SetTouch(pointerDelta == Vector3.zero ? TouchPhase.Stationary : TouchPhase.Moved); });
             }
             steps.Enqueue(() => { MoveTo(to); held.Remove(KeyCode.Mouse0); upNow.Add(KeyCode.Mouse0); SetTouch(TouchPhase.Ended); });
