@@ -181,9 +181,15 @@ namespace UnityEngine
                 c.started = true;
                 Messages.Call(c, Messages.For(c).Start);
             }
+            // a component switched on during this frame's Updates gets its first Update in the next frame
+            List<Component> updating = new List<Component>();
             foreach (Component c in snapshot)
             {
-                if (c.destroyed || !c.started || !c.enabledCalled) continue;
+                if (!c.destroyed && c.started && c.enabledCalled) updating.Add(c);
+            }
+            foreach (Component c in updating)
+            {
+                if (c.destroyed || !c.enabledCalled) continue;
                 Messages.Call(c, Messages.For(c).Update);
             }
 
