@@ -13,7 +13,7 @@ public class FightTests
     {
         using (Session s = new Session())
         {
-            s.Do("wait 5", "tap play", "wait 0.5");
+            s.NoBonuses().Do("wait 5", "tap play", "wait 0.5");
             Assert.True(Gameplay.playerBridgeSkin.activeSelf);
             Assert.Contains(EngineHost.AllObjects(), go => go.name == "Level_Bridge(Clone)");
             Assert.Equal(InputState.Gameplay, Collector.GameComponent.input.state);
@@ -106,7 +106,7 @@ public class FightTests
     {
         using (Session s = new Session())
         {
-            s.Fight().Punch(19);
+            s.NoBonuses().Fight().Punch(19);
             Assert.Equal(0.2f, Player.GetDifficulty(), 4);
             s.Punch(1);
             Assert.Equal(0.2135f, Player.GetDifficulty(), 4);
@@ -124,7 +124,7 @@ public class FightTests
     {
         using (Session s = new Session())
         {
-            s.Fight();
+            s.NoBonuses().Fight();
             int limit = Player.rules.limitOfGettingCoin;
             Assert.InRange(limit, 10, 20);
             int coins = Session.Data.coins;

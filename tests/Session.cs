@@ -10,6 +10,7 @@ using Xunit;
 public sealed class Session : IDisposable
 {
     public readonly string DataDir;
+    static int count;
 
     public Session(Action scene = null, string dataDir = null)
     {
@@ -42,6 +43,15 @@ public sealed class Session : IDisposable
 
     public string Errors => string.Join("\n", EngineHost.Output.Where(line => line.Contains("Exception") && line.Contains("   at ")));
 
+    // a round without bonus enemies (a combo bonus punches by itself)
+    public Session NoBonuses()
+    {
+        BonusService bonus = EngineHost.FindAll<BonusService>().First();
+        bonus.bonusesPerRound = 0;
+        bonus.Generate();
+        return this;
+    }
+
     // to the store, then into a fight with the selected hero
     public Session Fight() => Do("wait 5", "tap play", "wait 2");
 
@@ -58,6 +68,7 @@ public sealed class Session : IDisposable
     // punches the wrong side until the player dies, then waits for the results
     public Session Die()
     {
+        Do("wait 0.3");
         while (Collector.GameplayComponent.Get_Enemies_Nearest_Direction() == 0)
         {
             Do("key D");
@@ -68,6 +79,7 @@ public sealed class Session : IDisposable
 
     public void Dispose()
     {
+        File.WriteAllLines("/tmp/session-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-" + (count++) + ".txt", EngineHost.Output);
         GoogleBilling.Reset();
         Assert.Equal("", Errors);
     }
