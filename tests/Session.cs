@@ -10,7 +10,6 @@ using Xunit;
 public sealed class Session : IDisposable
 {
     public readonly string DataDir;
-    static int count;
 
     public Session(Action scene = null, string dataDir = null)
     {
@@ -79,7 +78,6 @@ public sealed class Session : IDisposable
 
     public void Dispose()
     {
-        File.WriteAllLines("/tmp/session-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-" + (count++) + ".txt", EngineHost.Output);
         GoogleBilling.Reset();
         Assert.Equal("", Errors);
     }
