@@ -33,8 +33,8 @@ public static class GameScene
         Transform services = Obj("Services", null).transform;
         Sound sound = BuildSound(services);
         GameService gameService = Add<GameService>("GameService", services);
-        InfoService infoService = BuildInfoService(services, prefabs);
-        UIProcess uiProcess = BuildUIProcess(services);
+        BuildInfoService(services, prefabs);
+        BuildUIProcess(services);
         Add<Internet>("Internet", services);
         ImageGenerator imageGenerator = Add<ImageGenerator>("ImageGenerator", services);
         imageGenerator.background = BlankTexture(720, 400);
@@ -285,13 +285,10 @@ public static class GameScene
         gameplay.uiPauseWindowAnimationComponent = MakeAnimation(gameplay.uiPauseWindowPivot, MakeClip("pause_show", 0.3f));
         gameplay.UIPauseBG = Add<SpriteRenderer>("pauseBG", gameplay.uiPauseWindowPivot.transform);
 
-        // player
-        Player player = Add<Player>("Player", root.transform);
-        gameplay.playerComponent = player;
-        player.GameplayComponent = gameplay;
-        player.gameplay = gameplay;
-        GameObject mesh = Obj("PlayerMesh", player.transform);
-        Animation playerAnimation = MakeAnimation(mesh, MakeClip("kungfu_idle", 1f));
+        // player (its animation manager starts first)
+        GameObject playerObject = Obj("Player", root.transform);
+        GameObject mesh = Obj("PlayerMesh", playerObject.transform);
+        MakeAnimation(mesh, MakeClip("kungfu_idle", 1f));
         Player_Animation_Manager animationManager = mesh.AddComponent<Player_Animation_Manager>();
         animationManager.playerMesh = mesh;
         animationManager.soundComponent = sound;
@@ -307,6 +304,10 @@ public static class GameScene
         animationManager.stickIdle = "stick_idle";
         animationManager.trail = new GameObject[] { Inactive(Obj("trail_0", mesh.transform)), Inactive(Obj("trail_1", mesh.transform)) };
         Fill(animationManager);
+        Player player = playerObject.AddComponent<Player>();
+        gameplay.playerComponent = player;
+        player.GameplayComponent = gameplay;
+        player.gameplay = gameplay;
         player.playerMesh = mesh;
         player.playerAnimationManager = animationManager;
         gameplay.playerBridgeSkin = Inactive(Obj("skin_Bridge", mesh.transform));
