@@ -57,7 +57,12 @@ namespace UnityEngine
                 }
                 return dataPath;
             }
-            set => dataPath = value;
+            // Unity makes sure the folder exists
+            set
+            {
+                dataPath = value;
+                Directory.CreateDirectory(dataPath);
+            }
         }
     }
 

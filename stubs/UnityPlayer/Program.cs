@@ -11,24 +11,32 @@ public static class UnityPlayer
     public static int Main(string[] args)
     {
         string scene = "Game";
-        for (int i = 0; i < args.Length; i++)
+        try
         {
-            switch (args[i])
+            for (int i = 0; i < args.Length; i++)
             {
-                case "--screen":
-                    string[] size = args[++i].Split('x');
-                    Screen.SetResolution(int.Parse(size[0]), int.Parse(size[1]), true);
-                    break;
-                case "--data":
-                    Application.persistentDataPath = System.IO.Path.GetFullPath(args[++i]);
-                    break;
-                case "--language":
-                    Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[++i], true);
-                    break;
-                default:
-                    scene = args[i];
-                    break;
+                switch (args[i])
+                {
+                    case "--screen":
+                        string[] size = Arg(args, ++i).Split('x');
+                        Screen.SetResolution(int.Parse(size[0]), int.Parse(Arg(size, 1)), true);
+                        break;
+                    case "--data":
+                        Application.persistentDataPath = System.IO.Path.GetFullPath(Arg(args, ++i));
+                        break;
+                    case "--language":
+                        Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), Arg(args, ++i), true);
+                        break;
+                    default:
+                        scene = args[i];
+                        break;
+                }
             }
+        }
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException)
+        {
+            System.Console.Error.WriteLine("usage: UnityPlayer [SCENE] [--screen WxH] [--data DIR] [--language L] (" + e.Message + ")");
+            return 2;
         }
 
         Action build = SceneByName(scene);
@@ -55,6 +63,10 @@ public static class UnityPlayer
             {
                 Run(line);
             }
+            catch (UsageException e)
+            {
+                System.Console.WriteLine(e.Message);
+            }
             catch (Exception e)
             {
                 System.Console.WriteLine("error: " + e);
@@ -75,6 +87,17 @@ public static class UnityPlayer
         return null;
     }
 
+    class UsageException : Exception
+    {
+        public UsageException(string message) : base(message) { }
+    }
+
+    static string Arg(string[] words, int index)
+    {
+        if (index >= words.Length) throw new ArgumentException("a value is missing");
+        return words[index];
+    }
+
     public static void Run(string line)
     {
         int space = line.IndexOf(' ');
@@ -84,16 +107,20 @@ public static class UnityPlayer
         switch (command)
         {
             case "wait":
-                EngineHost.RunSeconds(Number(words[0]));
+                EngineHost.RunSeconds(Number(words, 0));
                 break;
             case "key":
-                EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[0], true));
+                if (words.Length != 1 || !Enum.TryParse(words[0], true, out KeyCode key))
+                {
+                    throw new UsageException("usage: key K (a KeyCode such as A, D, I, O, Space, UpArrow, Alpha1)");
+                }
+                EngineHost.PressKey(key);
                 Frames(2);
                 break;
             case "tap":
                 if (words.Length == 2 && float.TryParse(words[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x))
                 {
-                    EngineHost.Tap(new Vector2(x, Number(words[1])));
+                    EngineHost.Tap(new Vector2(x, Number(words, 1)));
                     Frames(3);
                 }
                 else
@@ -102,7 +129,7 @@ public static class UnityPlayer
                 }
                 break;
             case "swipe":
-                EngineHost.Swipe(new Vector2(Number(words[0]), Number(words[1])), new Vector2(Number(words[2]), Number(words[3])), 6);
+                EngineHost.Swipe(new Vector2(Number(words, 0), Number(words, 1)), new Vector2(Number(words, 2), Number(words, 3)), 6);
                 Frames(10);
                 break;
             case "type":
@@ -129,9 +156,13 @@ public static class UnityPlayer
         }
     }
 
-    static float Number(string text)
+    static float Number(string[] words, int index)
     {
-        return float.Parse(text, CultureInfo.InvariantCulture);
+        if (index >= words.Length || !float.TryParse(words[index], NumberStyles.Float, CultureInfo.InvariantCulture, out float number))
+        {
+            throw new UsageException("usage: wait S | tap NAME | tap X Y | swipe X1 Y1 X2 Y2 (numbers)");
+        }
+        return number;
     }
 
     static void Frames(int count)
@@ -188,6 +219,8 @@ public static class UnityPlayer
             if (uiText != null) text.Append(" text \"" + uiText.text + "\"");
             SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
             if (sprite != null && sprite.sprite != null) text.Append(" sprite " + sprite.sprite.name + (sprite.enabled ? "" : " (hidden)"));
+            AudioSource audio = go.GetComponent<AudioSource>();
+            if (audio != null && audio.isPlaying) text.Append(" playing " + audio.clip.name + (audio.mute ? " (muted)" : ""));
             Animation animation = go.GetComponent<Animation>();
             if (animation != null && animation.isPlaying)
             {

@@ -219,9 +219,14 @@ public static class GameScene
     {
         GameObject enemy = Obj(name, prefabs);
         EnemyCharacterController controller = enemy.AddComponent<EnemyCharacterController>();
+        controller.animationComponent = MakeAnimation(enemy, MakeClip("walk_0", 0.3f), MakeClip("walk_1", 0.3f));
         // a swing holds until the enemy is punched or attacks
-        controller.animationComponent = MakeAnimation(enemy, MakeClip("walk_0", 0.3f), MakeClip("walk_1", 0.3f),
-            MakeClip("leftSwing_0", 60f), MakeClip("leftSwing_1", 60f), MakeClip("rightSwing_0", 60f), MakeClip("rightSwing_1", 60f), MakeClip("rightSwing_2", 60f));
+        foreach (string swing in new[] { "leftSwing_0", "leftSwing_1", "rightSwing_0", "rightSwing_1", "rightSwing_2" })
+        {
+            AnimationClip clip = MakeClip(swing, 0.5f);
+            clip.wrapMode = WrapMode.Loop;
+            controller.animationComponent.AddClip(clip, swing);
+        }
         GameObject body = Obj("Player002", enemy.transform);
         body.AddComponent<SpriteRenderer>().sprite = BlankSprite(name);
         Obj("enemy_Shadow", body.transform).AddComponent<SpriteRenderer>();
@@ -614,6 +619,7 @@ public static class GameScene
             kitButton.spriteRenderer = kitButton.gameObject.AddComponent<SpriteRenderer>();
             kitButton.defaultSprite = BlankSprite("kit");
             kitButton.pressedSprite = BlankSprite("kit_pressed");
+            kitButton.spriteRenderer.sprite = kitButton.defaultSprite;
             Setup3D(kitButton, "CoinStore", 0.5f, delegate { billing.Purchase_CoinPack(pack); });
             kits[i] = kitButton.gameObject.AddComponent<CoinStoreKit>();
             kits[i].packAnimationComponent = MakeAnimation(kitButton.gameObject, MakeClip("jump", 0.4f));
