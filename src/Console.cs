@@ -23,8 +23,8 @@ public class Console : MonoBehaviour
 		{
 			case "Rushcoin": Collector.GameComponent.gameData.coins += 1000; Collector.GameComponent.Refresh_Coins_UI();
 			break;
-			case "Adrenalineless": Collector.playerComponent.isConstantDifficulty = !Collector.playerComponent.isConstantDifficulty; 
-								Collector.InfoServiceComponent.Create_Informer("Adrenalineless: " + Collector.playerComponent.isConstantDifficulty.ToString(), true);
+			case "Adrenalineless": Collector.GameComponent.GameplayComponent.playerComponent.isConstantDifficulty = !Collector.GameComponent.GameplayComponent.playerComponent.isConstantDifficulty; 
+								Collector.InfoServiceComponent.Create_Informer("Adrenalineless: " + Collector.GameComponent.GameplayComponent.playerComponent.isConstantDifficulty.ToString(), true);
 			break;
 			case "Hit1": Collector.GameComponent.ScoresPerKill = 1; Collector.InfoServiceComponent.Create_Informer("1 score per hit", true);
 			break;

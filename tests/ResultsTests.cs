@@ -58,6 +58,8 @@ public class ResultsTests
             HumanPace();
             s.Die();
             Assert.Equal(4, Session.Data.ranks[0]);
+            Assert.Equal(new[] { "achievement_volunteer", "achievement_office_rat", "achievement_principal", "achievement_mayor" },
+                GooglePlay.UnlockedAchievements.Where(a => !a.Contains("kid") && !a.Contains("superhero")));
             Assert.True(Session.Data.achievement_karateKid && Session.Data.achievement_superhero);
             Assert.False(Session.Data.achievement_rushFighter);
             Assert.Contains("achievement_karate_kid", GooglePlay.UnlockedAchievements);

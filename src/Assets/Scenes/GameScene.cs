@@ -148,6 +148,7 @@ public static class GameScene
         sound.musicObject = Obj("Music", sound.transform);
         sound.audioSourceMusicComponent = sound.musicObject.AddComponent<AudioSource>();
         sound.audioSourceSpecialMusicComponent = Add<AudioSource>("SpecialMusic", sound.transform);
+        sound.audioSourceSpecialMusicComponent.loop = true;
         Fill(sound);
         return sound;
     }

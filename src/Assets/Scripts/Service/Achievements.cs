@@ -32,10 +32,12 @@ public class Achievements : MonoBehaviour
             }
         }
 
-        if (rank > Collector.GameComponent.GameData_Rank_Read(level_id))
+        int storedRank = Collector.GameComponent.GameData_Rank_Read(level_id);
+        if (rank > storedRank)
         {
             Collector.GameComponent.GameData_Rank_Write(level_id, rank);
-            Collector.GameServiceComponent.Achievement_Rank(level_id, rank);
+            for (int r = storedRank + 1; r <= rank; r++)
+                Collector.GameServiceComponent.Achievement_Rank(level_id, r);
             star = true;
         }
 
