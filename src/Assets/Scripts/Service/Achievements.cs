@@ -44,46 +44,25 @@ public class Achievements : MonoBehaviour
         GameData data = Collector.GameComponent.gameData;
         GameService service = Collector.GameServiceComponent;
 
-        if (score >= karateKidScore && !data.achievement_karateKid)
-        {
-            data.achievement_karateKid = true;
-            service.Achievement_Special_KarateKid();
-            medal = true;
-        }
-        if (score >= superheroScore && !data.achievement_superhero)
-        {
-            data.achievement_superhero = true;
-            service.Achievement_Special_SuperHero();
-            medal = true;
-        }
-        if (score >= rushFighterScore && !data.achievement_rushFighter)
-        {
-            data.achievement_rushFighter = true;
-            service.Achievement_Special_RushFighter();
-            medal = true;
-        }
-        if (score >= alphaMaleScore && !data.achievement_alphaMale)
-        {
-            data.achievement_alphaMale = true;
-            service.Achievement_Special_AlphaMale();
-            medal = true;
-        }
-        if (score >= notAHumanScore && !data.achievement_notAHuman)
-        {
-            data.achievement_notAHuman = true;
-            service.Achievement_Special_NotAHuman();
-            medal = true;
-        }
-        if (score >= phenomenonScore && !data.achievement_phenomenon)
-        {
-            data.achievement_phenomenon = true;
-            service.Achievement_Special_Phenomenon();
-            medal = true;
-        }
+        medal |= Unlock_Special(score >= karateKidScore, ref data.achievement_karateKid, service.Achievement_Special_KarateKid);
+        medal |= Unlock_Special(score >= superheroScore, ref data.achievement_superhero, service.Achievement_Special_SuperHero);
+        medal |= Unlock_Special(score >= rushFighterScore, ref data.achievement_rushFighter, service.Achievement_Special_RushFighter);
+        medal |= Unlock_Special(score >= alphaMaleScore, ref data.achievement_alphaMale, service.Achievement_Special_AlphaMale);
+        medal |= Unlock_Special(score >= notAHumanScore, ref data.achievement_notAHuman, service.Achievement_Special_NotAHuman);
+        medal |= Unlock_Special(score >= phenomenonScore, ref data.achievement_phenomenon, service.Achievement_Special_Phenomenon);
 
         if (star || medal)
         {
             Collector.GameplayComponent.Show_Achievement(star, medal);
         }
+    }
+
+    // a special achievement unlocks once, the first time its score is reached
+    static bool Unlock_Special(bool reached, ref bool unlocked, System.Action unlock)
+    {
+        if (!reached || unlocked) return false;
+        unlocked = true;
+        unlock();
+        return true;
     }
 }
