@@ -55,11 +55,13 @@ public class Control
             if (Input.GetAxis("Horizontal") < 0)
             {
                 this.left = true;
+                this.right = false;
             }
             else
                 if (Input.GetAxis("Horizontal") > 0)
                 {
                     this.right = true;
+                    this.left = false;
                 }
                 else
                 {
@@ -70,11 +72,13 @@ public class Control
             if (Input.GetAxis("Vertical") > 0)
             {
                 this.down = true;
+                this.up = false;
             }
             else
                 if (Input.GetAxis("Vertical") < 0)
                 {
                     this.up = true;
+                    this.down = false;
                 }
                 else
                 {
@@ -104,6 +108,9 @@ public class Control
         else
         {
             this.accelerator = Input.GetKey(KeyCode.LeftShift);
+            this.jumpHit = false;
+            this.jump = false;
+            this.attackHit = Input.GetKeyDown(KeyCode.Return);
             this.left = Input.GetKey(KeyCode.A);
             this.right = Input.GetKey(KeyCode.D);
             this.up = Input.GetKey(KeyCode.W);

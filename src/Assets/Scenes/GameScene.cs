@@ -528,6 +528,7 @@ public static class GameScene
         results.Add(instagram);
         results.Add(twitter);
         results.Add(facebook);
+        results.Add(iosTwitter);
 
         // leaderboards: Google Play's and the local panel
         Leaderboard leaderboard = UI<Leaderboard>("LeaderboardPanel", s, 0f, 0f);

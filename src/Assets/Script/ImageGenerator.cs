@@ -82,7 +82,7 @@ public class ImageGenerator : MonoBehaviour {
             for (int j = 0; j < _overlay.width; j++)
             {
 
-                if (j + offset_x > _background.width)
+                if (j + offset_x >= _background.width || i + offset_y >= _background.height)
                 {
                     break;
                 }

@@ -176,7 +176,7 @@ public class Leaderboard : MonoBehaviour {
                 someDirection = true;
             }
 
-            if (bottomLimit < leaders.Length - 1)
+            if (bottomLimit < leaders.Length - 1 && pointsOfExpansion > 1)
             {                
                 bottomLimit++;                
                 pointsOfExpansion--;

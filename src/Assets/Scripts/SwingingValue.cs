@@ -73,7 +73,7 @@ public class SwingingValue
 
     public float Swing()
     {
-        degree += Time.deltaTime * step;
+        degree += Time.deltaTime * step * direction;
 
         if (degree > 360f) degree = 0f;
         else

@@ -15,6 +15,12 @@ public class TestingGooglePlay : MonoBehaviour
         GooglePlayConnection.Instance.Connect();
     }
 
+    void OnDestroy()
+    {
+        GooglePlayConnection.ActionPlayerConnected -= OnPlayerConnected;
+        GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -20,6 +20,7 @@ public class UIProcess : MonoBehaviour
     private IEnumerator watchdog_coroutine;
     private IEnumerator message_coroutine;
     private IEnumerator error_coroutine;
+    private IEnumerator short_stopper_coroutine;
 
     private Vector2 scaleOfMessageRectangle;
     private Vector2 scaleOfErrorRectangle;
@@ -70,7 +71,9 @@ public class UIProcess : MonoBehaviour
         ProcessingSpinner.gameObject.SetActive(true);
         ProcessingText.gameObject.SetActive(true);
         ProcessingScreen.gameObject.SetActive(true);
-        StartCoroutine(Short_Process_Stopper_Coroutine());
+        if (short_stopper_coroutine != null) StopCoroutine(short_stopper_coroutine);
+        short_stopper_coroutine = Short_Process_Stopper_Coroutine();
+        StartCoroutine(short_stopper_coroutine);
     }
 
     public void Processing_Screen_Short_Hide()

@@ -683,7 +683,6 @@ public class Store : MonoBehaviour
 			float afterTouchDistance = Mathf.Abs(estimatedTouchMoveVector.x)/Screen.width;
 			
 			float speed = oldRelativeSpeed;
-			speed = (pointerPosition.x - oldPosition.x) / Screen.width;
 			
 			if (Mathf.Abs(speed) > maxSwipe && afterTouchDistance > minLengthOfSwipe)
 			{

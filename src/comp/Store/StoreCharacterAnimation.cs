@@ -42,6 +42,7 @@ public class StoreCharacterAnimation : MonoBehaviour
 		if (weapon != null)
 		{
 			Destroy(weapon);
+			weapon = null;
 		}
 		switch (fightmode)
 		{

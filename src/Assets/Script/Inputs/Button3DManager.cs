@@ -103,6 +103,11 @@ public class Button3DManager : MonoBehaviour
                         button.StartEvent();
                     }
                 }
+                if (tempButton != null)
+                {
+                    tempButton.Release();
+                    tempButton = null;
+                }
             }
 
         }

@@ -71,6 +71,7 @@ public class Player_Animation_Manager : MonoBehaviour {
         switch (tehnique)
         {
             case FightMode.KungFu:
+            case FightMode.KungFuAdvanced:
                 currentFrontKicks = kungfuFrontKick;
                 currentBackKicks = kungfuBackKick;
                 break;
@@ -99,7 +100,7 @@ public class Player_Animation_Manager : MonoBehaviour {
 
         direction = 1;
         directionOfLastPunch = 1;
-        transform.localScale = new Vector3(startScale.x * direction, startScale.y, startScale.z);
+        playerMesh.transform.localScale = new Vector3(startScale.x * direction, startScale.y, startScale.z);
 
         switch (fightMode)
         {

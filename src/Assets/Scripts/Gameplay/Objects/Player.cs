@@ -401,8 +401,8 @@ public class Player : MonoBehaviour
         yield return new WaitForSeconds(1f);
 
         // Switching normal mode
-        isAdrenalineActive = true;
-        isPauseDisabled = false;
+        isAdrenalineActive = !isStaminaFrozen;
+        isPauseDisabled = isStaminaFrozen;
 
         yield return null;
     }
@@ -428,7 +428,7 @@ public class Player : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
 
         // Return to normal mode
-        isAdrenalineActive = true;
+        isAdrenalineActive = !isComboActive && !isStaminaFrozen;
 
         yield return null;
     }
@@ -459,8 +459,8 @@ public class Player : MonoBehaviour
             yield return new WaitForSeconds(0.3f);
         }
         adrenalinIce.SetActive(false);
-        isAdrenalineActive = true;
-        isPauseDisabled = false;
+        isAdrenalineActive = !isComboActive;
+        isPauseDisabled = isComboActive;
         isStaminaFrozen = false;
         adrenalinLine.SetActive(true);
         frozenAdrenalinLine.SetActive(false);

@@ -145,6 +145,7 @@ public class GameService_Google : INTERFACE_GameService
         else
         {
             Debug.Log("***************Conection failed with code: " + result.code);
+            Collector.GameServiceComponent.Callback_Logging_Failed();
         }
     }
     void OnPlayerConnected()

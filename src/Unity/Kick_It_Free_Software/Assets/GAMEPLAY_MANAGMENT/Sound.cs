@@ -125,6 +125,7 @@ public class Sound : MonoBehaviour
         audioSourceCoinsComponent.mute = !enable;
         audioSourcePurchasingComponent.mute = !enable;
         audioSourceTransitionsComponent.mute = !enable;
+        audioSourceBonus.mute = !enable;
     }
 
     public void Generate_Playlist()
