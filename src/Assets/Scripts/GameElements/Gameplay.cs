@@ -1124,9 +1124,9 @@ public class Gameplay : MonoBehaviour
 
     public void UIStore()
     {
-        Collector.soundComponent.ResumeDefaultMusic();
         if ( !this.rebriefing.isRateUsVisible )
         {
+            Collector.soundComponent.ResumeDefaultMusic();
             Collector.soundComponent.Transition_to_Store();
             Collector.soundComponent.Play_Store_Opening();
             this.Initiate_BlackScreen_Show();
