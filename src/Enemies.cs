@@ -83,7 +83,7 @@ public class Enemies{
 	}
 
 	public void CreateAnimatedMesh() {
-		GameObject instance = (GameObject) MonoBehaviour.Instantiate(animatedMeshObject, position, Quaternion.identity);
+		GameObject instance = MonoBehaviour.Instantiate(animatedMeshObject, position, Quaternion.identity);
 		animatedMeshComponent = instance.GetComponent<Animation>();
 		initialScaleOfMesh = animatedMeshComponent.transform.lossyScale;
 
@@ -91,7 +91,7 @@ public class Enemies{
 
 		animatedShadowObject = child.gameObject;
 
-		characterController = instance.GetComponent<EnemyCharacterController>() as EnemyCharacterController;
+		characterController = instance.GetComponent<EnemyCharacterController>();
 
 		animatedMeshComponent.gameObject.SetActive(false);
 		animatedShadowObject.SetActive(false);

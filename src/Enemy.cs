@@ -133,7 +133,7 @@ public class Enemy : MonoBehaviour
                 int type = Random.Range(0, 3);
                 if (type == 0)
                 {
-                    this.velocityOfFall = new Vector3((float)(-direction*Random.Range(7,11)), 0.0f, 0.0f);
+                    this.velocityOfFall = new Vector3(-direction*Random.Range(7,11), 0.0f, 0.0f);
                     animationComponent.Stop();
                     animationComponent.Play(fall[(Random.Range(0, fall.Length))]);
                 }
@@ -141,7 +141,7 @@ public class Enemy : MonoBehaviour
                 {
                     this.life = 60;
                     this.isFalldown = true;
-                    this.velocityOfFall = new Vector3((float)(-direction*4), 4.0f, -2.0f);
+                    this.velocityOfFall = new Vector3(-direction*4, 4.0f, -2.0f);
                     animationComponent.Stop();
                     animationComponent.Play(falldown[(Random.Range(0, falldown.Length))]);
                 }

@@ -62,21 +62,21 @@ public class InputControl
             {
                 this.touch_hit = true;
                 gettingInput = true;
-                this.position = (Vector2)Input.mousePosition;
+                this.position = Input.mousePosition;
             }
 
             if (Input.GetMouseButton(0))
             {
                 this.touch_down = true;
                 gettingInput = true;
-                this.position = (Vector2)Input.mousePosition;
+                this.position = Input.mousePosition;
             }
 
             if (Input.GetMouseButtonUp(0))
             {
                 this.touch_up = true;
                 gettingInput = true;
-                this.position = (Vector2)Input.mousePosition;
+                this.position = Input.mousePosition;
             }
 
             if (Input.touches.Length > 0)
@@ -110,7 +110,7 @@ public class InputControl
     bool CheckIntersection(Vector3 _leftTop, Vector3 _rightBottom)
     {
         Vector2 leftTop = Camera.WorldToScreenPoint(_leftTop);
-        Vector2 rightBottom = (Vector2)Camera.WorldToScreenPoint(_rightBottom);
+        Vector2 rightBottom = Camera.WorldToScreenPoint(_rightBottom);
 
         if (position.x > leftTop.x && position.x < rightBottom.x && position.y > rightBottom.y && position.y < leftTop.y)
         {

@@ -128,7 +128,7 @@ public class SlidingStore : MonoBehaviour {
 			items[i].SetPosition(new Vector3(x + ItemsDistance * num, y, z));
 			items[i].SetPositionTarget(items[i].GetPosition());
 			items[i].SetMovingSnapDistance(movingSnapDistance);
-			GameObject prefab = (GameObject)GameObject.Instantiate(items[i].prefab, items[i].GetPosition(), Quaternion.identity);
+			GameObject prefab = GameObject.Instantiate(items[i].prefab, items[i].GetPosition(), Quaternion.identity);
 			prefab.transform.parent = transform;
 			items[i].Set_Prefab_For_Item(prefab);
 			items[i].InitializePrefab();

@@ -186,14 +186,14 @@ public class Store : MonoBehaviour
 			{
                 // position offseting
 				var pos = new Vector3(storeItems[i].positionInStore * interval, 0.0f, 0.0f);
-				var newItem = (GameObject)Instantiate(storeItemPrefab, pos, Quaternion.identity);
+				var newItem = Instantiate(storeItemPrefab, pos, Quaternion.identity);
 
 				newItem.name = storeItems[i].name;
 				newItem.transform.parent = transformOfItemsPivot;
 				newItem.transform.localPosition = pos;
 				newItem.transform.localScale = new Vector3(6.0f,6.0f,1.0f);
 
-				var newAmbient = (GameObject)Instantiate(ambientPrefab, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
+				var newAmbient = Instantiate(ambientPrefab, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
 				newAmbient.name = "ambient_" + storeItems[i].name;
 				newAmbient.transform.parent = transformOfStorePivot;
 				newAmbient.transform.localPosition = new Vector3(0.01f, -0.38f, 5.55f);
@@ -218,7 +218,7 @@ public class Store : MonoBehaviour
 					items[i].spriteOfLock.gameObject.SetActive(false);
                 }
 
-				items[i].animatedCharacter = (GameObject)Instantiate(storeItems[i].characterPrefab, items[i].characterTransform.position, Quaternion.identity);
+				items[i].animatedCharacter = Instantiate(storeItems[i].characterPrefab, items[i].characterTransform.position, Quaternion.identity);
 				items[i].animatedCharacter.transform.parent = items[i].transform;
 
 				items[i].position = storeItems[i].positionInStore;
@@ -660,7 +660,7 @@ public class Store : MonoBehaviour
 			touch = true;
 			float speed = (pointerPosition.x - oldPosition.x) / Screen.width;
 			oldPosition = pointerPosition;
-			shopPivot.transform.position = (shopPosition + new Vector3(oldPosition.x - touchStartPos.x, 0.0f, 0.0f) / (float)Screen.width * 8.0f);
+			shopPivot.transform.position = (shopPosition + new Vector3(oldPosition.x - touchStartPos.x, 0.0f, 0.0f) / Screen.width * 8.0f);
 			oldRelativeSpeed = speed;
 
 			if (Mathf.RoundToInt(shopPivot.transform.position.x / interval) != targetItem)

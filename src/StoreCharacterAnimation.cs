@@ -47,7 +47,7 @@ public class StoreCharacterAnimation : MonoBehaviour
 		switch (fightmode)
 		{
 		case FightMode.Sword:
-			weapon = (GameObject)Instantiate(weaponPrefab, swordPivot.position, Quaternion.identity);
+			weapon = Instantiate(weaponPrefab, swordPivot.position, Quaternion.identity);
 
 			weapon.transform.rotation = swordPivot.rotation;
 			weapon.transform.position = swordPivot.position;
@@ -59,7 +59,7 @@ public class StoreCharacterAnimation : MonoBehaviour
 			weapon.transform.parent = swordPivot;
 			break;
 		case FightMode.Stick:
-			weapon = (GameObject)Instantiate(weaponPrefab, stickPivot.position, Quaternion.identity);
+			weapon = Instantiate(weaponPrefab, stickPivot.position, Quaternion.identity);
 
 			weapon.transform.rotation = stickPivot.rotation;
 			weapon.transform.position = stickPivot.position;

@@ -213,7 +213,7 @@ public class Gameplay : MonoBehaviour
             {
                 if ( pref.language == Collector.RegionComponent.language )
                 {
-                    GameObject go = ( GameObject )Instantiate( pref.prefab, this.rebriefing.noAdsButtonTextPivot.position, Quaternion.identity );
+                    GameObject go = Instantiate( pref.prefab, this.rebriefing.noAdsButtonTextPivot.position, Quaternion.identity );
                     go.transform.parent = this.rebriefing.noAdsButtonTextPivot;
                 }
             }
@@ -226,7 +226,7 @@ public class Gameplay : MonoBehaviour
                 if ( pref.language == Collector.RegionComponent.language )
                 {
                     Debug.Log( pref.language );
-                    GameObject go = ( GameObject )Instantiate( pref.prefab, this.rebriefing.noAdsOfferTextPivot.position, Quaternion.identity );
+                    GameObject go = Instantiate( pref.prefab, this.rebriefing.noAdsOfferTextPivot.position, Quaternion.identity );
                     go.transform.parent = this.rebriefing.noAdsOfferTextPivot;
                 }
             }
@@ -239,7 +239,7 @@ public class Gameplay : MonoBehaviour
                 if ( pref.language == Collector.RegionComponent.language )
                 {
                     Debug.Log( pref.language );
-                    GameObject go = ( GameObject )Instantiate( pref.prefab, this.rebriefing.rateusTextPivot.position, Quaternion.identity );
+                    GameObject go = Instantiate( pref.prefab, this.rebriefing.rateusTextPivot.position, Quaternion.identity );
                     go.transform.parent = this.rebriefing.rateusTextPivot;
                 }
             }
@@ -369,7 +369,7 @@ public class Gameplay : MonoBehaviour
         StartCoroutine( this.interstitial_black_screen_coroutine );
 
         this.rebriefing.ads_black_screen.gameObject.SetActive( true );
-        this.rebriefing.ads_black_screen.color = new Color32( ( byte )17, ( byte )17, ( byte )17, ( byte )187 );
+        this.rebriefing.ads_black_screen.color = new Color32( 17, 17, 17, 187 );
     }
 
     public void Initiate_Enemies_Action( int directionOfPunch, bool isAdrenalinEnds )
@@ -601,7 +601,7 @@ public class Gameplay : MonoBehaviour
     {        
         if ( this.flyingCoin == null )
         {
-            GameObject go = (GameObject)Instantiate( flyingCoinPrefab, new Vector3( -15f, 2f, 0 ), Quaternion.identity );
+            GameObject go = Instantiate( flyingCoinPrefab, new Vector3( -15f, 2f, 0 ), Quaternion.identity );
             this.flyingCoin = go.GetComponent<FlyingCoin>();
             this.flyingCoin.gameObject.SetActive( false );
         }
@@ -745,7 +745,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.bridge_hands_sprite_left;
             this.hands_sprite_right.sprite = this.bridge_hands_sprite_right;
-            this.currentLevelObject = ( GameObject )( Instantiate( levelBridgePrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity ) );
+            this.currentLevelObject = Instantiate( levelBridgePrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
             this.playerBridgeSkin.SetActive( enable );
             this.enemy = this.bridgeEnemyPrefab;
             this.UIDebriefingBG.sprite = this.bridge_DebriefingBG;
@@ -763,7 +763,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.prison_hands_sprite_left;
             this.hands_sprite_right.sprite = this.prison_hands_sprite_right;
-            this.currentLevelObject = ( GameObject )( Instantiate( levelPrisonPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity ) );
+            this.currentLevelObject = Instantiate( levelPrisonPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
             this.playerPrisonSkin.SetActive( enable );
             this.enemy = this.prisonEnemyPrefab;
             this.UIDebriefingBG.sprite = this.prison_DebriefingBG;
@@ -781,7 +781,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.farm_hands_sprite_left;
             this.hands_sprite_right.sprite = this.farm_hands_sprite_right;
-            this.currentLevelObject = ( GameObject )( Instantiate( levelFarmPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity ) );
+            this.currentLevelObject = Instantiate( levelFarmPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
             this.playerFarmSkin.SetActive( enable );
             this.enemy = this.farmEnemyPrefab;
             this.UIDebriefingBG.sprite = this.farm_DebriefingBG;
@@ -799,7 +799,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.swat_hands_sprite_left;
             this.hands_sprite_right.sprite = this.swat_hands_sprite_right;
-            this.currentLevelObject = ( GameObject )( Instantiate( levelSwatPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity ) );
+            this.currentLevelObject = Instantiate( levelSwatPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
             this.playerSwatSkin.SetActive( enable );
             this.enemy = this.swatEnemyPrefab;
             this.UIDebriefingBG.sprite = this.swat_DebriefingBG;
@@ -817,7 +817,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.nazi_hands_sprite_left;
             this.hands_sprite_right.sprite = this.nazi_hands_sprite_right;
-            this.currentLevelObject = ( GameObject )( Instantiate( levelNaziPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity ) );
+            this.currentLevelObject = Instantiate( levelNaziPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
             this.playerNaziSkin.SetActive( enable );
             this.enemy = this.naziEnemyPrefab;
             this.UIDebriefingBG.sprite = this.nazi_DebriefingBG;
@@ -835,7 +835,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.china_hands_sprite_left;
             this.hands_sprite_right.sprite = this.china_hands_sprite_right;
-            this.currentLevelObject = ( GameObject )( Instantiate( levelChinaPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity ) );
+            this.currentLevelObject = Instantiate( levelChinaPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
             this.playerChinaSkin.SetActive( enable );
             this.enemy = this.chinaEnemyPrefab;
             this.UIDebriefingBG.sprite = this.china_DebriefingBG;
@@ -853,7 +853,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.PPAP_hands_sprite_left;
             this.hands_sprite_right.sprite = this.PPAP_hands_sprite_right;
-            this.currentLevelObject = ( GameObject )( Instantiate( levelPPAPPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity ) );
+            this.currentLevelObject = Instantiate( levelPPAPPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
             this.playerPPAPSkin.SetActive( enable );
             this.enemy = this.PPAPEnemyPrefab;
             this.UIDebriefingBG.sprite = this.PPAP_DebriefingBG;
@@ -871,7 +871,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.Haloween_hands_sprite_left;
             this.hands_sprite_right.sprite = this.Haloween_hands_sprite_right;
-            this.currentLevelObject = ( GameObject )( Instantiate( levelHaloweenPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity ) );
+            this.currentLevelObject = Instantiate( levelHaloweenPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
             this.playerHaloweenSkin.SetActive( enable );
             this.enemy = this.HaloweenEnemyPrefab;
             this.UIDebriefingBG.sprite = this.Haloween_DebriefingBG;
@@ -889,7 +889,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.tramp_hands_sprite_left;
             this.hands_sprite_right.sprite = this.tramp_hands_sprite_right;
-            this.currentLevelObject = ( GameObject )( Instantiate( levelTrampPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity ) );
+            this.currentLevelObject = Instantiate( levelTrampPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
             this.playerTrampSkin.SetActive( enable );
             this.enemy = this.trampEnemyPrefab;
             this.UIDebriefingBG.sprite = this.tramp_DebriefingBG;
@@ -1054,7 +1054,7 @@ public class Gameplay : MonoBehaviour
                 }
 
                 Vector3 offset = new Vector3( UnityEngine.Random.Range( -this.rebriefing.coinRndX, this.rebriefing.coinRndX ), UnityEngine.Random.Range( -this.rebriefing.coinRndY, this.rebriefing.coinRndY ), 0f );
-                GameObject go = ( GameObject )Instantiate( this.rebriefing.prizeCoin, this.rebriefing.prizeCoinCreationPoint.position + offset, this.rebriefing.prizeCoinCreationPoint.transform.rotation );
+                GameObject go = Instantiate( this.rebriefing.prizeCoin, this.rebriefing.prizeCoinCreationPoint.position + offset, this.rebriefing.prizeCoinCreationPoint.transform.rotation );
                 go.transform.parent = this.rebriefing.prizeAnimation.transform;
 
                 Collector.GameComponent.gameData.coins += this.rebriefing.CoinsPerPrizeTouch();
@@ -1397,7 +1397,7 @@ public class Gameplay : MonoBehaviour
     public void Initiate_Rebriefing_Show()
     {        
         TimeSpan timeInGameplay = DateTime.Now - this.timeOfRoundStart;
-        float scoreSpeed = (float)( (float)this.score / timeInGameplay.TotalSeconds );
+        float scoreSpeed = (float)( this.score / timeInGameplay.TotalSeconds );
         if ( scoreSpeed > this.playing_speed_limit )
         {
             Debug.Log( "CHEATER!!!" );

@@ -121,7 +121,7 @@ public class Player_Animation_Manager : MonoBehaviour {
 
     public void EquipWeapon(GameObject weapon)
     {
-        GameObject instance = (GameObject)Instantiate(weapon, Vector3.zero, Quaternion.identity);
+        GameObject instance = Instantiate(weapon, Vector3.zero, Quaternion.identity);
         var weaponObj = instance.GetComponent<Weapon>();
         if(this.weapon != null)
         {

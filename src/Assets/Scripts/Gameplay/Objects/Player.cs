@@ -566,7 +566,7 @@ public class Player : MonoBehaviour
     // Drop weapon
     private void Drop_Weapon(int direction)
     {
-        GameObject instance = (GameObject)Instantiate(fallingWeaponPrefab, playerAnimationManager.transform.position + Vector3.up / 2 - Vector3.forward / 2, Quaternion.identity);
+        GameObject instance = Instantiate(fallingWeaponPrefab, playerAnimationManager.transform.position + Vector3.up / 2 - Vector3.forward / 2, Quaternion.identity);
         instance.GetComponent<FallingWeapon>().Init(direction);
         if (fallingWeapon != null)
         {
