@@ -228,7 +228,7 @@ public class Rebriefing{
 
 		confettiParticles.SetActive(true);
 		StarShineObject.SetActive(true);
-		starPivot.transform.localScale = new Vector3(0, 0, 0);
+		starPivot.transform.localScale = Vector3.zero;
 
 		if (showStar) {	AchievementIcon.SetActive(true);
 		} else {		BigAchievementIcon.SetActive(true);		}
@@ -271,7 +271,7 @@ public class Rebriefing{
 		confettiParticles.SetActive(true);
 		StarShineObject.SetActive(true);
 		KubokIcon.SetActive(true);
-		starPivot.transform.localScale = new Vector3(0, 0, 0);
+		starPivot.transform.localScale = Vector3.zero;
 		
 		
 		float scale = 0;

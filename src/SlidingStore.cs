@@ -90,7 +90,7 @@ public class SlidingStore : MonoBehaviour {
 				Gizmos.color = Color.red;
 			}
 
-			Gizmos.DrawWireCube(item.GetPosition(), new Vector3(1.0f, 1.0f, 1.0f));
+			Gizmos.DrawWireCube(item.GetPosition(), Vector3.one);
 		}
 	}
 

@@ -193,7 +193,7 @@ public class Store : MonoBehaviour
 				newItem.transform.localPosition = pos;
 				newItem.transform.localScale = new Vector3(6.0f,6.0f,1.0f);
 
-				var newAmbient = Instantiate(ambientPrefab, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
+				var newAmbient = Instantiate(ambientPrefab, Vector3.zero, Quaternion.identity);
 				newAmbient.name = "ambient_" + storeItems[i].name;
 				newAmbient.transform.parent = transformOfStorePivot;
 				newAmbient.transform.localPosition = new Vector3(0.01f, -0.38f, 5.55f);

@@ -76,7 +76,7 @@ public class InfoService : MonoBehaviour {
         }
 
         float destination = Screen.height + positions[indexOfInformer].y;  
-        GameObject temp = Instantiate( prefabOfInformer, new Vector3(0, 0, 0), Quaternion.identity);
+        GameObject temp = Instantiate( prefabOfInformer, Vector3.zero, Quaternion.identity);
         temp.transform.parent = parentForInformers;
         temp.transform.position = new Vector3( -400, destination , 0 );  
         Informer informer = temp.GetComponent<Informer>();

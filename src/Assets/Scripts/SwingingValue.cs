@@ -14,7 +14,7 @@ public class SwingingValue
         Step = _step;
         Degree = _degree;
         Direction = _direction;
-        degToRad = 0.017453292f; //  /180f*pi       
+        degToRad = Mathf.Deg2Rad;
     }
 
     public float Degree

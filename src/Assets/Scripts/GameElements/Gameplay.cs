@@ -181,7 +181,7 @@ public class Gameplay : MonoBehaviour
 
         Collector.GameplayComponent = this;
         
-        this.rebriefing.starPivot.transform.localScale = new Vector3( 0, 0, 0 );
+        this.rebriefing.starPivot.transform.localScale = Vector3.zero;
 
         this.Init_NoAds_Cash_Price();
 
@@ -745,7 +745,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.bridge_hands_sprite_left;
             this.hands_sprite_right.sprite = this.bridge_hands_sprite_right;
-            this.currentLevelObject = Instantiate( levelBridgePrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
+            this.currentLevelObject = Instantiate( levelBridgePrefab, Vector3.zero, Quaternion.identity );
             this.playerBridgeSkin.SetActive( enable );
             this.enemy = this.bridgeEnemyPrefab;
             this.UIDebriefingBG.sprite = this.bridge_DebriefingBG;
@@ -763,7 +763,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.prison_hands_sprite_left;
             this.hands_sprite_right.sprite = this.prison_hands_sprite_right;
-            this.currentLevelObject = Instantiate( levelPrisonPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
+            this.currentLevelObject = Instantiate( levelPrisonPrefab, Vector3.zero, Quaternion.identity );
             this.playerPrisonSkin.SetActive( enable );
             this.enemy = this.prisonEnemyPrefab;
             this.UIDebriefingBG.sprite = this.prison_DebriefingBG;
@@ -781,7 +781,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.farm_hands_sprite_left;
             this.hands_sprite_right.sprite = this.farm_hands_sprite_right;
-            this.currentLevelObject = Instantiate( levelFarmPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
+            this.currentLevelObject = Instantiate( levelFarmPrefab, Vector3.zero, Quaternion.identity );
             this.playerFarmSkin.SetActive( enable );
             this.enemy = this.farmEnemyPrefab;
             this.UIDebriefingBG.sprite = this.farm_DebriefingBG;
@@ -799,7 +799,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.swat_hands_sprite_left;
             this.hands_sprite_right.sprite = this.swat_hands_sprite_right;
-            this.currentLevelObject = Instantiate( levelSwatPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
+            this.currentLevelObject = Instantiate( levelSwatPrefab, Vector3.zero, Quaternion.identity );
             this.playerSwatSkin.SetActive( enable );
             this.enemy = this.swatEnemyPrefab;
             this.UIDebriefingBG.sprite = this.swat_DebriefingBG;
@@ -817,7 +817,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.nazi_hands_sprite_left;
             this.hands_sprite_right.sprite = this.nazi_hands_sprite_right;
-            this.currentLevelObject = Instantiate( levelNaziPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
+            this.currentLevelObject = Instantiate( levelNaziPrefab, Vector3.zero, Quaternion.identity );
             this.playerNaziSkin.SetActive( enable );
             this.enemy = this.naziEnemyPrefab;
             this.UIDebriefingBG.sprite = this.nazi_DebriefingBG;
@@ -835,7 +835,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.china_hands_sprite_left;
             this.hands_sprite_right.sprite = this.china_hands_sprite_right;
-            this.currentLevelObject = Instantiate( levelChinaPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
+            this.currentLevelObject = Instantiate( levelChinaPrefab, Vector3.zero, Quaternion.identity );
             this.playerChinaSkin.SetActive( enable );
             this.enemy = this.chinaEnemyPrefab;
             this.UIDebriefingBG.sprite = this.china_DebriefingBG;
@@ -853,7 +853,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.PPAP_hands_sprite_left;
             this.hands_sprite_right.sprite = this.PPAP_hands_sprite_right;
-            this.currentLevelObject = Instantiate( levelPPAPPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
+            this.currentLevelObject = Instantiate( levelPPAPPrefab, Vector3.zero, Quaternion.identity );
             this.playerPPAPSkin.SetActive( enable );
             this.enemy = this.PPAPEnemyPrefab;
             this.UIDebriefingBG.sprite = this.PPAP_DebriefingBG;
@@ -871,7 +871,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.Haloween_hands_sprite_left;
             this.hands_sprite_right.sprite = this.Haloween_hands_sprite_right;
-            this.currentLevelObject = Instantiate( levelHaloweenPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
+            this.currentLevelObject = Instantiate( levelHaloweenPrefab, Vector3.zero, Quaternion.identity );
             this.playerHaloweenSkin.SetActive( enable );
             this.enemy = this.HaloweenEnemyPrefab;
             this.UIDebriefingBG.sprite = this.Haloween_DebriefingBG;
@@ -889,7 +889,7 @@ public class Gameplay : MonoBehaviour
         {
             this.hands_sprite_left.sprite = this.tramp_hands_sprite_left;
             this.hands_sprite_right.sprite = this.tramp_hands_sprite_right;
-            this.currentLevelObject = Instantiate( levelTrampPrefab, new Vector3( 0f, 0f, 0f ), Quaternion.identity );
+            this.currentLevelObject = Instantiate( levelTrampPrefab, Vector3.zero, Quaternion.identity );
             this.playerTrampSkin.SetActive( enable );
             this.enemy = this.trampEnemyPrefab;
             this.UIDebriefingBG.sprite = this.tramp_DebriefingBG;

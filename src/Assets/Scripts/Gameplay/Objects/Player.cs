@@ -575,7 +575,7 @@ public class Player : MonoBehaviour
         fallingWeapon = instance;
 
         playerAnimationManager.weapon.transform.parent = null;
-        playerAnimationManager.weapon.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+        playerAnimationManager.weapon.transform.localScale = Vector3.one;
         playerAnimationManager.weapon.transform.parent = fallingWeapon.transform;
         playerAnimationManager.weapon.transform.position = fallingWeapon.transform.position;
     }
