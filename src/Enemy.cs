@@ -164,8 +164,7 @@ public class Enemy : MonoBehaviour
                 positionOfTargetMovement.x = 0;
             }
 
-            int distance = this.target_x;
-            if (Mathf.Abs(distance) == 1)
+            if (Mathf.Abs(this.target_x) == 1)
             {
                 this.readyForPunch = true;
             }

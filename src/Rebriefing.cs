@@ -96,11 +96,11 @@ public class Rebriefing{
 
 	//--------- Rewards
 	public void Create_Reward_Coin(){
-		GameObject prizeObject = (GameObject) MonoBehaviour.Instantiate(transitionCoin, rewardCoinEmitter.position, Quaternion.identity);
+		MonoBehaviour.Instantiate(transitionCoin, rewardCoinEmitter.position, Quaternion.identity);
 	}
 
 	public void Create_Prize_Coin(){
-		GameObject prizeObject = (GameObject) MonoBehaviour.Instantiate(transitionCoin, prizeCoinEmitter.position, Quaternion.identity);
+		MonoBehaviour.Instantiate(transitionCoin, prizeCoinEmitter.position, Quaternion.identity);
 	}
 
 	public IEnumerator Show_NoAds_Button_Coroutine () {

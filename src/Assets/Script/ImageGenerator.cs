@@ -48,7 +48,7 @@ public class ImageGenerator : MonoBehaviour {
         
         for (int i = 0; i < scoreToString.Length; i++)
         {                                                                       
-            int num = int.Parse(scoreToString[0+i].ToString());
+            int num = int.Parse(scoreToString[i].ToString());
             stringWidth += number[num].width;
         }
 
@@ -65,7 +65,7 @@ public class ImageGenerator : MonoBehaviour {
         
         for (int i = 0; i < scoreToString.Length; i++)
         {
-            int num = int.Parse(scoreToString[0 + i].ToString());
+            int num = int.Parse(scoreToString[i].ToString());
             CombineTextures(_newImage, _background, number[num], beginPixelPosition, y);
             beginPixelPosition += number[num].width;
             stringWidth -= number[num].width;

@@ -184,11 +184,9 @@ public class StoreItem : MonoBehaviour
         if (!isLocked)
         {
             Color color = spriteOfLock.color;
-            Color color1 = screenOfLevel.color;
             color.a = 0;
-            color1 = new Color(255, 255, 255, 255);
             spriteOfLock.color = color;
-            screenOfLevel.color = color1;
+            screenOfLevel.color = new Color(255, 255, 255, 255);
         } 
     }
 

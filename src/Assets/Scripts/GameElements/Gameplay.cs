@@ -626,8 +626,7 @@ public class Gameplay : MonoBehaviour
         this.isRebriefing = false;
         player.isControlEnabled = false;
 
-        Vector2 handsDriverPropertyHM = new Vector2( 260f, 0f );
-        this.swingingValue = new SwingingValue( handsDriverPropertyHM[0], handsDriverPropertyHM[1], 1 );
+        this.swingingValue = new SwingingValue( 260f, 0f, 1 );
 
         this.UIBlackScreenTargetOpacity = 1;
         this.isUIBlackScreenVisible = true;
