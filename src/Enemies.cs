@@ -178,9 +178,9 @@ public class Enemies{
 		characterController.HideCycle ();
 		bonus = -1;
 
-		int A = UnityEngine.Random.Range(0, 3);
+		int typeOfFalling = UnityEngine.Random.Range(0, 3);
 
-		if ( A == 0 ) {
+		if ( typeOfFalling == 0 ) {
 			
 			state = State.Fallground;
 			velocityOfFalling = new Vector3(-direction*UnityEngine.Random.Range(7, 11), 0, 0);
@@ -214,17 +214,17 @@ public class Enemies{
 
 		if ( indexOfStep == 0 ) {
 			
-			int A = UnityEngine.Random.Range(0, animation_left_attack.Length/2) * 2;
+			int indexOfSwing = UnityEngine.Random.Range(0, animation_left_attack.Length/2) * 2;
 			
-			definedSwingAnimation 	= animation_left_attack[A];
-			definedAttackAnimation	= animation_left_attack[A+1];
+			definedSwingAnimation 	= animation_left_attack[indexOfSwing];
+			definedAttackAnimation	= animation_left_attack[indexOfSwing+1];
 			
 		}	else {
 			
-			int A = UnityEngine.Random.Range(0, animation_right_attack.Length/2) * 2;
+			int indexOfSwing = UnityEngine.Random.Range(0, animation_right_attack.Length/2) * 2;
 			
-			definedSwingAnimation 	= animation_right_attack[A];
-			definedAttackAnimation	= animation_right_attack[A+1];
+			definedSwingAnimation 	= animation_right_attack[indexOfSwing];
+			definedAttackAnimation	= animation_right_attack[indexOfSwing+1];
 		}
 		
 		animatedMeshComponent.Play( definedSwingAnimation );
@@ -341,12 +341,12 @@ public class Enemies{
 		animatedMeshComponent.gameObject.SetActive(true);
 		animatedShadowObject.SetActive(true);
 
-		int A = Collector.BonusComponent.Evaluate ();
+		int plannedBonus = Collector.BonusComponent.Evaluate ();
 
-		if ( A > -1 ) {
-			bonus = A;
+		if ( plannedBonus > -1 ) {
+			bonus = plannedBonus;
 
-			switch (A) {
+			switch (plannedBonus) {
 				case 0: characterController.ShowCycleRed();
 					break;
 				case 1: characterController.ShowCycleYellow();

@@ -28,7 +28,7 @@ public class GameService_Ios : INTERFACE_GameService
 
 	public void Achievement_Rank ( int world_id, int level){
 
-		string A = matrixOfRankAchievements[world_id, level-1];
+		string achievementID = matrixOfRankAchievements[world_id, level-1];
 	}
 
 	public void Achievement_Special_Bicurious(){}

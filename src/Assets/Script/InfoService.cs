@@ -76,10 +76,10 @@ public class InfoService : MonoBehaviour {
         }
 
         float destination = Screen.height + positions[indexOfInformer].y;  
-        GameObject temp = Instantiate( prefabOfInformer, Vector3.zero, Quaternion.identity);
-        temp.transform.parent = parentForInformers;
-        temp.transform.position = new Vector3( -400, destination , 0 );  
-        Informer informer = temp.GetComponent<Informer>();
+        GameObject informerObject = Instantiate( prefabOfInformer, Vector3.zero, Quaternion.identity);
+        informerObject.transform.parent = parentForInformers;
+        informerObject.transform.position = new Vector3( -400, destination , 0 );  
+        Informer informer = informerObject.GetComponent<Informer>();
         informer.Show(message,  new Vector3(0, destination, 0), selfKill);                    
         informers[indexOfInformer] = informer;
         indexOfInformer ++;

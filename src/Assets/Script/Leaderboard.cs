@@ -168,22 +168,22 @@ public class Leaderboard : MonoBehaviour {
 
         while (pointsOfExpansion > 1)
         {
-            bool someDirection = false;
+            bool isExpanded = false;
             if (upperLimit > 0)
             {
                 upperLimit--;
                 pointsOfExpansion--;
-                someDirection = true;
+                isExpanded = true;
             }
 
             if (bottomLimit < leaders.Length - 1 && pointsOfExpansion > 1)
             {                
                 bottomLimit++;                
                 pointsOfExpansion--;
-                someDirection = true;
+                isExpanded = true;
             }   
             
-            if (!someDirection)
+            if (!isExpanded)
             {
                 break;
             }

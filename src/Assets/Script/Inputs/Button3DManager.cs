@@ -6,7 +6,7 @@ public class Button3DManager : MonoBehaviour
     public Camera cameraForProjection;
     public List<Button3D> buttons;
     
-    private Button3D tempButton;
+    private Button3D pressedButton;
 
     private Vector2 buttonLeftTopCorner;
     private Vector2 buttonRightBottomCorner;
@@ -79,16 +79,16 @@ public class Button3DManager : MonoBehaviour
                         else
                         {
                             button.Press();
-                            tempButton = button;
+                            pressedButton = button;
                         }
                     }
                 }
             }
 
-            if (touch_down && tempButton != null && !Is_Button_Intersected(position, tempButton))
+            if (touch_down && pressedButton != null && !Is_Button_Intersected(position, pressedButton))
             {
-                tempButton.Release();         
-                tempButton = null;
+                pressedButton.Release();         
+                pressedButton = null;
             }
 
             if (touch_up)
@@ -96,17 +96,17 @@ public class Button3DManager : MonoBehaviour
                 // looking for new buttonss which intersects with pointer
                 foreach (var button in buttons)
                 {
-                    if (button.isActive && Is_Button_Intersected(position, button) && button == tempButton)   
+                    if (button.isActive && Is_Button_Intersected(position, button) && button == pressedButton)   
                     {
                         button.Release();                       
-                        tempButton = null;
+                        pressedButton = null;
                         button.StartEvent();
                     }
                 }
-                if (tempButton != null)
+                if (pressedButton != null)
                 {
-                    tempButton.Release();
-                    tempButton = null;
+                    pressedButton.Release();
+                    pressedButton = null;
                 }
             }
 
